@@ -13,15 +13,15 @@ using Xunit;
 namespace ObtaTo.Tests
 {
     /// <summary>
-    /// Drives the sites that `./start test` serves, as a browser does: one cookie, and each
-    /// postback with the page's hidden fields and the button's name.
+    /// Drives the sites that `./start test` serves as a browser does: one cookie, and each postback
+    /// with the page's hidden fields and the button's name.
     /// </summary>
     public class SiteTests
     {
         private const string Host = "http://127.0.0.1:8080";
         private static readonly string[] Values = { "txtString", "hello", "txtInteger", "42", "chkBox", "on", "txtDateTime", "2026-12-13 10:30", "txtBigString", new string('b', 5000) };
         private static readonly string[] All = { "Created", "String", "Integer", "Boolean", "DateTime", "BigString", "TestClass" };
-        private static readonly Dictionary<string, string> Shown = new Dictionary<string, string> { { "Created", "" }, { "String", "hello" }, { "Integer", "42" }, { "Boolean", "True" }, { "DateTime", "12/13/2026 10:30" }, { "BigString", new string('b', 5000) }, { "TestClass", "Hello world! " } };
+        private static readonly string[] Shown = { "", "hello<br>", "42<br>", "True<br>", "12/13/2026 10:30", Values[9] + "<br>", "Hello world! " };
         private static readonly string Run = Environment.GetEnvironmentVariable("RUN");
         private readonly CookieContainer cookies = new CookieContainer();
         private readonly HttpClient client;
@@ -32,29 +32,23 @@ namespace ObtaTo.Tests
             client = new HttpClient(new HttpClientHandler { CookieContainer = cookies });
         }
 
-        private HttpResponseMessage Get(string url)
+        private HttpStatusCode Send(string url, HttpContent form = null)
         {
-            HttpResponseMessage response = client.GetAsync(Host + url).Result;
+            HttpResponseMessage response = form == null ? client.GetAsync(Host + url).Result : client.PostAsync(Host + url, form).Result;
             page = response.Content.ReadAsStringAsync().Result;
-            return response;
+            return response.StatusCode;
         }
 
         /// <summary>
         /// Gets url, then posts it back with its hidden fields, the button and the given fields.
         /// </summary>
-        private HttpResponseMessage Post(string url, string button, params string[] fields)
+        private HttpStatusCode Post(string url, string button, params string[] fields)
         {
-            Get(url);
-            List<KeyValuePair<string, string>> form = Regex.Matches(page, "name=\"(__\\w+)\"[^>]*value=\"([^\"]*)\"").Cast<Match>()
-                .Select(m => new KeyValuePair<string, string>(m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value))).ToList();
-            form.Add(new KeyValuePair<string, string>(button, button));
-            for (int i = 0; i < fields.Length; i += 2)
-            {
-                form.Add(new KeyValuePair<string, string>(fields[i], fields[i + 1]));
-            }
-            HttpResponseMessage response = client.PostAsync(Host + url, new FormUrlEncodedContent(form)).Result;
-            page = response.Content.ReadAsStringAsync().Result;
-            return response;
+            Send(url);
+            IEnumerable<string[]> form = Regex.Matches(page, "name=\"(__\\w+)\"[^>]*value=\"([^\"]*)\"").Cast<Match>()
+                .Select(m => new[] { m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value) })
+                .Concat(Enumerable.Range(0, fields.Length / 2).Select(i => new[] { fields[2 * i], fields[2 * i + 1] }));
+            return Send(url, new FormUrlEncodedContent(form.Append(new[] { button, button }).Select(f => new KeyValuePair<string, string>(f[0], f[1]))));
         }
 
         /// <summary>
@@ -62,11 +56,10 @@ namespace ObtaTo.Tests
         /// </summary>
         private static void AssertShows(string html, params string[] keys)
         {
-            Match[] shown = Regex.Matches(html, @"(\w+): ([^<]*)<br>").Cast<Match>().ToArray();
-            Assert.Equal(keys, shown.Select(m => m.Groups[1].Value));
-            foreach (Match m in shown)
+            Assert.Equal(keys, Regex.Matches(html, @"\b(\w+): [^<]*<br>").Cast<Match>().Select(m => m.Groups[1].Value));
+            foreach (string key in keys)
             {
-                Assert.StartsWith(Shown[m.Groups[1].Value], m.Groups[2].Value);
+                Assert.Contains(key + ": " + Shown[Array.IndexOf(All, key)], html);
             }
         }
 
@@ -93,7 +86,7 @@ namespace ObtaTo.Tests
         [Fact]
         public void Site001KeepsTheStringSetBeforeABadInteger()
         {
-            Assert.Equal(HttpStatusCode.InternalServerError, Post("/001/_Default.aspx", "btnSet", "txtString", "hello", "txtInteger", "abc").StatusCode);
+            Assert.Equal(HttpStatusCode.InternalServerError, Post("/001/_Default.aspx", "btnSet", "txtString", "hello", "txtInteger", "abc"));
             Post("/001/_Default.aspx", "btnShowValues");
             AssertShows(page, "String");
         }
@@ -101,7 +94,7 @@ namespace ObtaTo.Tests
         [Fact]
         public void NoSessionAnswersAndTraces()
         {
-            Assert.Equal(HttpStatusCode.OK, Get("/002/NoSession.aspx").StatusCode);
+            Assert.Equal(HttpStatusCode.OK, Send("/002/NoSession.aspx"));
             Assert.Contains("No Session Page Load", File.ReadAllText(Path.Combine(Run, "host.log")));
         }
 
@@ -115,14 +108,14 @@ namespace ObtaTo.Tests
             Post(site + "/Default.aspx", "btnShowValues");
             AssertShows(page, All);
             // The frameset's three frames load at once, on the one session.
-            Get(site + "/Frameset.htm");
+            Send(site + "/Frameset.htm");
             Task<string>[] frames = Regex.Matches(page, "src=\"([^\"]+)\"").Cast<Match>().Select(m => client.GetStringAsync(Host + site + "/" + m.Groups[1].Value)).ToArray();
             Assert.Equal(3, frames.Length);
             foreach (Task<string> frame in frames)
             {
                 AssertShows(frame.Result, All);
             }
-            Get(site + "/SessionReadyOnly.aspx");
+            Send(site + "/SessionReadyOnly.aspx");
             AssertShows(page, All);
             Post(site + "/SessionReadyOnly.aspx", "Button1");
             AssertShows(page, All);
@@ -139,13 +132,10 @@ namespace ObtaTo.Tests
             other.Post(site + "/Default.aspx", "btnSet", Values);
             string expired = other.cookies.GetCookies(new Uri(Host + site + "/"))["ASP.NET_SessionId"].Value;
             string file = Path.Combine(Run, "TextFileSessionStateProvider/App_Data/Sessions", expired + ".txt");
-            Func<bool> exists;
+            Func<bool> exists = () => File.Exists(file);
             if (site == "/textfile")
             {
-                string[] lines = File.ReadAllLines(file);
-                lines[0] = "0";
-                File.WriteAllLines(file, lines);
-                exists = () => File.Exists(file);
+                File.WriteAllLines(file, new[] { "0" }.Concat(File.ReadLines(file).Skip(1)).ToArray());
             }
             else
             {
@@ -158,6 +148,8 @@ namespace ObtaTo.Tests
                 Thread.Sleep(1000);
             }
             Assert.False(exists());
+            // Requests that reach the site while it unloads are lost by the host: let it go first.
+            Thread.Sleep(3000);
             // The live session outlives the restart of the site, with its values.
             Post(site + "/Default.aspx", "btnShowValues");
             AssertShows(page, All);

@@ -1,6 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="_Default.aspx.cs" Inherits="TestPostgreSQLSession._Default" %>
 <html>
-<head><title>PostgreSQL session</title></head>
 <body>
   <form id="form1" runat="server">
     String: <asp:TextBox ID="txtString" runat="server" /><br />

@@ -1,6 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Default.aspx.cs" Inherits="TestSessionProviders._Default" %>
 <html>
-<head><title>Session providers</title></head>
 <body>
     <form id="form1" runat="server">
         String: <asp:TextBox ID="txtString" runat="server" /><br />

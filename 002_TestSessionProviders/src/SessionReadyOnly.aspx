@@ -1,6 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SessionReadyOnly.aspx.cs" Inherits="TestSessionProviders.SessionReadyOnly" EnableSessionState="ReadOnly" %>
 <html>
-<head><title>Read-only session</title></head>
 <body>
     <form id="form1" runat="server">
         <asp:Label ID="Label1" runat="server" Text="Read-only session" />

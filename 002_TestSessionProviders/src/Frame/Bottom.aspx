@@ -1,6 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Bottom.aspx.cs" Inherits="TestSessionProviders.Frame.Bottom" %>
 <html>
-<head><title>Bottom</title></head>
 <body>
     <form id="form1" runat="server">
         <asp:HyperLink ID="HyperLink1" runat="server" NavigateUrl="~/Default.aspx" Target="_top">Back</asp:HyperLink><br />

@@ -11,6 +11,7 @@ namespace ObtaTo.TextFileSession
     /// </summary>
     public class TextFileSessionStateStore : ObtaToSessionStateStore
     {
+        // One read and write of a session file at a time, in the host's process.
         private static readonly object fileLock = new object();
 
         private string Folder

@@ -63,6 +63,14 @@ namespace ObtaTo.Tests
             }
         }
 
+        /// <summary>
+        /// The host's log holds these trace lines, one after another, each after the category.
+        /// </summary>
+        private static void AssertTraced(string category, params string[] lines)
+        {
+            Assert.Contains(string.Concat(lines.Select(line => category + line + "\n")), File.ReadAllText(Path.Combine(Run, "host.log")));
+        }
+
         private static string Psql(string sql, string id)
         {
             ProcessStartInfo start = new ProcessStartInfo("psql", "-h localhost -U obtato -d obtato -tA -v id=" + id) { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
@@ -95,7 +103,7 @@ namespace ObtaTo.Tests
         public void NoSessionAnswersAndTraces()
         {
             Assert.Equal(HttpStatusCode.OK, Send("/002/NoSession.aspx"));
-            Assert.Contains("No Session Page Load", File.ReadAllText(Path.Combine(Run, "host.log")));
+            AssertTraced("", "Page_Init", "No Session Page Load", "Page_PreRender", "Page_PreRenderComplete", "Page_SaveStateComplete", "Page_Unload");
         }
 
         [Theory]
@@ -107,6 +115,7 @@ namespace ObtaTo.Tests
             Post(site + "/Default.aspx", "btnSet", Values);
             Post(site + "/Default.aspx", "btnShowValues");
             AssertShows(page, All);
+            AssertTraced("Default.aspx.cs: ", "Page_Init", "Page_Load", "Session count:7", "Page_PreRender", "Page_PreRenderComplete", "Page_SaveStateComplete", "Page_Unload");
             // The frameset's three frames load at once, on the one session.
             Send(site + "/Frameset.htm");
             Task<string>[] frames = Regex.Matches(page, "src=\"([^\"]+)\"").Cast<Match>().Select(m => client.GetStringAsync(Host + site + "/" + m.Groups[1].Value)).ToArray();
@@ -117,6 +126,7 @@ namespace ObtaTo.Tests
             }
             Send(site + "/SessionReadyOnly.aspx");
             AssertShows(page, All);
+            AssertTraced("", "Page_Init", "SessionReadyOnly: Page_Load", "Page_PreRender", "Page_PreRenderComplete", "Page_SaveStateComplete", "Page_Unload");
             Post(site + "/SessionReadyOnly.aspx", "Button1");
             AssertShows(page, All);
         }

@@ -60,24 +60,24 @@ namespace TestSessionProviders
             }
             lblValues.Text = s.ToString();
         }
-        protected void Page_Init(EventArgs e)
+        protected override void OnInit(EventArgs e)
         {
             Debug.WriteLine("Page_Init", "Default.aspx.cs");
             base.OnInit(e);
         }
-        protected void Page_PreRender(EventArgs e)
+        protected void Page_PreRender(object sender, EventArgs e)
         {
             Debug.WriteLine("Page_PreRender", "Default.aspx.cs");
         }
-        protected void Page_PreRenderComplete(EventArgs e)
+        protected void Page_PreRenderComplete(object sender, EventArgs e)
         {
             Debug.WriteLine("Page_PreRenderComplete", "Default.aspx.cs");
         }
-        protected void Page_SaveStateComplete(EventArgs e)
+        protected void Page_SaveStateComplete(object sender, EventArgs e)
         {
             Debug.WriteLine("Page_SaveStateComplete", "Default.aspx.cs");
         }
-        protected void Page_Unload(EventArgs e)
+        protected void Page_Unload(object sender, EventArgs e)
         {
             Debug.WriteLine("Page_Unload", "Default.aspx.cs");
         }

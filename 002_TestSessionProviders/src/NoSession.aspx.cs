@@ -20,24 +20,24 @@ namespace TestSessionProviders
         /// These lifecycle handlers only trace, so the order of page events can be compared with
         /// the session store calls.
         /// </summary>
-        protected void Page_Init(EventArgs e)
+        protected override void OnInit(EventArgs e)
         {
             Debug.WriteLine("Page_Init");
             base.OnInit(e);
         }
-        protected void Page_PreRender(EventArgs e)
+        protected void Page_PreRender(object sender, EventArgs e)
         {
             Debug.WriteLine("Page_PreRender");
         }
-        protected void Page_PreRenderComplete(EventArgs e)
+        protected void Page_PreRenderComplete(object sender, EventArgs e)
         {
             Debug.WriteLine("Page_PreRenderComplete");
         }
-        protected void Page_SaveStateComplete(EventArgs e)
+        protected void Page_SaveStateComplete(object sender, EventArgs e)
         {
             Debug.WriteLine("Page_SaveStateComplete");
         }
-        protected void Page_Unload(EventArgs e)
+        protected void Page_Unload(object sender, EventArgs e)
         {
             Debug.WriteLine("Page_Unload");
         }

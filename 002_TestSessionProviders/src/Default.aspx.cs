@@ -29,8 +29,7 @@ namespace TestSessionProviders
             // Throws FormatException when the text is not a date the current culture can parse.
             Session["DateTime"] = Convert.ToDateTime(txtDateTime.Text);
             Session["BigString"] = txtBigString.Text;
-            TestClass test = new TestClass();
-            Session["TestClass"] = test;
+            Session["TestClass"] = new TestClass();
         }
 
         /// <summary>
